@@ -57,7 +57,9 @@ public class Menu : MonoBehaviour
     {
         // "c" holds the index of the last chosen car. PlayerPrefs.GetInt returns 0 when the key is
         // absent, so a fresh install shows Cars[0].
-        car = Instantiate(Cars[PlayerPrefs.GetInt("c")], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
+        c = PlayerPrefs.GetInt("c");
+        car = Instantiate(Cars[c], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
+        car.name = Cars[c].name;
         bank.text = PlayerPrefs.GetInt("Cash").ToString() + " CR";
         carName.text = Cars[c].name.ToString();
         // Cars shown in the menu are display models only and must not respond to driving input.
@@ -462,6 +464,7 @@ public class Menu : MonoBehaviour
     public void GoMaps()
     {
         // Entering the maps menu previews the first map.
+        countMaps = 0;
         ChangeMaps(0);
         Back_MapsMenu.SetActive(true);
             button_index = 0;
@@ -642,8 +645,11 @@ public class Menu : MonoBehaviour
         // Leaving the car menu discards the previewed car and respawns the saved selection.
         // Browsing without buying therefore changes nothing.
         Destroy(car);
-        car = Instantiate(Cars[PlayerPrefs.GetInt("c")], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
+        c = PlayerPrefs.GetInt("c");
+        car = Instantiate(Cars[c], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
         car.GetComponent<Car>().Driveble = false;
+        car.name = Cars[c].name;
+        carName.text = Cars[c].name.ToString();
         car_priceText.transform.parent.gameObject.SetActive(false);
     }
     public void BackToMainMenu()
