@@ -55,8 +55,8 @@ public static class Garage
         menu.BodyMaterial = new Material { name = "Body" };
         menu.WheelsMaterial = new Material { name = "Wheels" };
         menu.NeonMaterial = new Material { name = "Neon" };
-        menu.bank = Label("bank", null);
-        menu.carName = Label("carName", null);
+        menu.bank = Label("bank");
+        menu.carName = Label("carName");
         menu.car_priceText = Label("car_priceText", Hidden("car price panel"));
         menu.spoiler_priceText = Label("spoiler_priceText", Hidden("spoiler price panel"));
         menu.wheel_priceText = Label("wheel_priceText", Hidden("wheel price panel"));
@@ -147,7 +147,7 @@ public static class Garage
         return place;
     }
 
-    static Text Label(string name, GameObject panel)
+    static Text Label(string name, GameObject panel = null)
     {
         var label = new GameObject(name, typeof(Text));
         label.transform.parent = panel?.transform;
