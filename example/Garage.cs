@@ -20,9 +20,9 @@ public static class Garage
         Console.WriteLine("Type the name of a button's Menu method, one a line (GoCars, NextButton, BuyCars, Exit, ...).");
         Console.WriteLine(Show(menu));
         string command;
-        while (Application.isPlaying && (command = Console.ReadLine()) != null)
+        while (Application.isPlaying && (command = Console.ReadLine()?.Trim()) != null)
         {
-            Console.WriteLine(Press(menu, command.Trim()) ? Show(menu) : "No button calls " + command.Trim());
+            Console.WriteLine(Press(menu, command) ? Show(menu) : "No button calls " + command);
         }
     }
 
