@@ -105,6 +105,7 @@ public class Menu : MonoBehaviour
 				PlayerPrefs.SetInt(car.name+"spoilers",sp);
 				PlayerPrefs.SetInt(car.name+"spoilers" + sp.ToString() ,1);
 				PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - sp_price[sp]);
+                bank.text = PlayerPrefs.GetInt("Cash").ToString() + " CR";
                 spoiler_priceText.transform.parent.gameObject.SetActive(false);
                 // BackToTuningMenu re-applies the saved spoiler, so the one just bought stays on
                 // the car.
@@ -127,6 +128,7 @@ public class Menu : MonoBehaviour
                 PlayerPrefs.SetInt(car.name + "rims", wh);
                 PlayerPrefs.SetInt(car.name + "rims" + wh.ToString(), 1);
                 PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - wh_prices[wh]);
+                bank.text = PlayerPrefs.GetInt("Cash").ToString() + " CR";
                 wheel_priceText.transform.parent.gameObject.SetActive(false);
                 BackToTuningMenu();
             }
@@ -147,6 +149,7 @@ public class Menu : MonoBehaviour
                 PlayerPrefs.SetInt(car.name + "mufflers", mf);
                 PlayerPrefs.SetInt(car.name + "mufflers" + mf.ToString(), 1);
                 PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - mf_prices[mf]);
+                bank.text = PlayerPrefs.GetInt("Cash").ToString() + " CR";
                 muffler_priceText.transform.parent.gameObject.SetActive(false);
                 BackToTuningMenu();
             }
@@ -770,9 +773,9 @@ public class Menu : MonoBehaviour
             {
                 if(i == button_index)
                 {
-                    // The highlighted label grows toward size 37 by 10% of the gap per step. The
-                    // (int) cast truncates, so each step moves by whole font sizes only.
-                    target_menu.transform.GetChild(i).GetComponent<Text>().fontSize = (int)Mathf.Lerp(target_menu.transform.GetChild(i).GetComponent<Text>().fontSize, 37, 0.1f);
+                    // The highlighted label grows toward size 37 by 10% of the gap per step,
+                    // rounded up to a whole font size so that it reaches 37.
+                    target_menu.transform.GetChild(i).GetComponent<Text>().fontSize = Mathf.CeilToInt(Mathf.Lerp(target_menu.transform.GetChild(i).GetComponent<Text>().fontSize, 37, 0.1f));
                     target_menu.transform.GetChild(i).GetComponent<Text>().color = new Color(1, 1, 1, 1);
                     target_menu.transform.GetChild(i).GetComponent<Button>().enabled = true;
                 }

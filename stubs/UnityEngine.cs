@@ -293,6 +293,11 @@ namespace UnityEngine
         {
             return a + (b - a) * Math.Clamp(t, 0, 1);
         }
+
+        public static int CeilToInt(float f)
+        {
+            return (int)Math.Ceiling(f);
+        }
     }
 
     /// <summary>Integer saves, kept in PlayerPrefs.txt in the working folder between runs.</summary>
