@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using AppodealAds.Unity.Api;
 
 /// <summary>
 /// Drives the garage menu. Purchases and selections are stored in PlayerPrefs under keys built from
@@ -711,10 +712,8 @@ public class Menu : MonoBehaviour
     public void GetFreeCredits()
     {
         // Credits are added only when isLoaded reports true. Otherwise the bank is left as it is.
-        AppodealAds.Unity.Api.Appodeal.show(128);
-        bool availableCash = false;
-        availableCash = AppodealAds.Unity.Api.Appodeal.isLoaded(128);
-        if (availableCash)
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
             // Each grant adds 500 to the stored cash. For example, 1200 becomes 1700.
             PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash")+500);

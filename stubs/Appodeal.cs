@@ -4,6 +4,7 @@ namespace AppodealAds.Unity.Api
 {
     public class Appodeal
     {
+        public const int REWARDED_VIDEO = 128;
         public static bool videoLoaded = true;
 
         public static bool show(int adTypes)
@@ -13,7 +14,7 @@ namespace AppodealAds.Unity.Api
 
         public static bool isLoaded(int adTypes)
         {
-            return adTypes == 128 && videoLoaded;
+            return adTypes == REWARDED_VIDEO && videoLoaded;
         }
     }
 }
