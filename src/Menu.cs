@@ -62,7 +62,7 @@ public class Menu : MonoBehaviour
         car = Instantiate(Cars[c], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
         car.name = Cars[c].name;
         bank.text = PlayerPrefs.GetInt("Cash").ToString() + " CR";
-        carName.text = Cars[c].name.ToString();
+        carName.text = Cars[c].name;
         // Cars shown in the menu are display models only and must not respond to driving input.
         car.GetComponent<Car>().Driveble = false;
     }
@@ -185,7 +185,7 @@ public class Menu : MonoBehaviour
         		// keys equal to the prefab name.
         		car.name = Cars[c].name;
         		car_priceText.text=car_price[c].ToString() + " CR";
-                carName.text = Cars[c].name.ToString();
+                carName.text = Cars[c].name;
         		// The price panel is hidden for owned cars, so only unbought cars show a price.
         		if(PlayerPrefs.GetInt(car.name)==1)
         		{
@@ -302,7 +302,7 @@ public class Menu : MonoBehaviour
                 car.GetComponent<Car>().Driveble = false;
                 car.name = Cars[c].name;
                 car_priceText.text = car_price[c].ToString() + " CR";
-                carName.text = Cars[c].name.ToString();
+                carName.text = Cars[c].name;
                 if (PlayerPrefs.GetInt(car.name) == 1)
                 {
                     car_priceText.transform.parent.gameObject.SetActive(false);
@@ -653,7 +653,7 @@ public class Menu : MonoBehaviour
         car = Instantiate(Cars[c], Spawn.transform.position, Spawn.transform.rotation) as GameObject;
         car.GetComponent<Car>().Driveble = false;
         car.name = Cars[c].name;
-        carName.text = Cars[c].name.ToString();
+        carName.text = Cars[c].name;
         car_priceText.transform.parent.gameObject.SetActive(false);
     }
     public void BackToMainMenu()
